@@ -9,7 +9,7 @@ namespace Norvelix {
 		private ParticleSystem[] m_particleSystems;
 
 		public void Setup() {
-			m_particleSystems = GetComponentsInChildren<ParticleSystem>();
+			m_particleSystems = GetComponentsInChildren<ParticleSystem>(true);
 		}
 
 		public void SetPosition(Vector3 pos) {

@@ -1,4 +1,3 @@
-using Norvelix.Diary;
 using Norvelix.Tween;
 using UnityEngine;
 using UnityEngine.UI;

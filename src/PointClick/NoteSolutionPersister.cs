@@ -58,9 +58,8 @@ namespace Norvelix.PointClick
 
         public bool AddDiaryUnit(DiaryUnitData unitData)
         {
-            // Contains uses DiaryUnitData's own equality, so an entry already held is refused and
-            // false is returned.
-            if(m_data.m_units.Contains(unitData))
+            // Matched by id, so an entry already held is refused and false is returned.
+            if(m_data.Exists(unitData.m_id))
             {
                 return false;
             }

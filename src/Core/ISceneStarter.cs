@@ -1,0 +1,6 @@
+namespace Norvelix.Core {
+	public interface ISceneStarter {
+		CavEngine Engine { get; }
+		T GetController<T>() where T : class;
+	}
+}
