@@ -50,9 +50,7 @@ namespace Norvelix.Tests
             File.WriteAllText(PCSettingsPersister.GetPath(), "{\"m_lang\":\"en\",\"m_bgmVolume\":0.8,\"m_sfxVolume\":1}");
             var scene = NewScene();
             var puzzle = Puzzle<PuzzleTapping>(scene);
-            var counter = GameScene.Add<TapNumberUnit>("Counter", puzzle.transform, Ui, typeof(Text));
-            counter.m_text = counter.GetComponent<Text>();
-            counter.m_maxNumber = counter.m_correctNumber = 1;
+            var counter = Counter(puzzle, 0, 1);
             GameScene.Add<PCCreditsEnding>("Ending", puzzle.transform);
             Step();
             scene.Inventory.AddInventory(new InventoryUnitData("key"));

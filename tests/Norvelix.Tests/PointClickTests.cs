@@ -98,9 +98,7 @@ namespace Norvelix.Tests
         {
             var scene = NewScene();
             var puzzle = Puzzle<PuzzleTapping>(scene);
-            var counter = GameScene.Add<TapNumberUnit>("Counter", puzzle.transform, Ui, typeof(Text));
-            counter.m_text = counter.GetComponent<Text>();
-            counter.m_maxNumber = counter.m_correctNumber = 1;
+            var counter = Counter(puzzle, 0, 1);
             GameScene.Add<RecordingObserver>("Observer", puzzle.transform).SolvingFrames = 1000;
             Step();
             var view = scene.InventoryView;

@@ -11,16 +11,6 @@ namespace Norvelix.Tests
 {
     public class PuzzleTests : World
     {
-        private static TapNumberUnit Counter(Component puzzle, int initial, int correct, int max = 9)
-        {
-            var unit = GameScene.Add<TapNumberUnit>("Counter", puzzle.transform, Ui, typeof(Text));
-            unit.m_text = unit.GetComponent<Text>();
-            unit.m_initialNumber = initial;
-            unit.m_correctNumber = correct;
-            unit.m_maxNumber = max;
-            return unit;
-        }
-
         [Fact]
         public void SolvedPuzzleTellsItsObserversAndTakesNoMoreInput()
         {

@@ -8,6 +8,7 @@ using Norvelix.PointClick;
 using Norvelix.Puzzle;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 // The stand-in's world is one, as Unity's is.
@@ -68,6 +69,16 @@ namespace Norvelix.Tests
         protected static T Puzzle<T>(GameScene scene) where T : Component
         {
             return GameScene.Add<T>("Puzzle", scene.Puzzles.transform, Ui, typeof(Puzzleable));
+        }
+
+        protected static TapNumberUnit Counter(Component puzzle, int initial, int correct, int max = 9)
+        {
+            var unit = GameScene.Add<TapNumberUnit>("Counter", puzzle.transform, Ui, typeof(Text));
+            unit.m_text = unit.GetComponent<Text>();
+            unit.m_initialNumber = initial;
+            unit.m_correctNumber = correct;
+            unit.m_maxNumber = max;
+            return unit;
         }
 
         protected static void Tap(Component target, Vector2 canvasPos = default(Vector2))
