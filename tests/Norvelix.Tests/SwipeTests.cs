@@ -74,13 +74,20 @@ namespace Norvelix.Tests
             fill.m_axis = SwipeAxis.Y;
             fill.m_correctFillAmount = 0.5f;
             puzzle.m_units = new CSwipingUnit[] { fill };
+            var observer = GameScene.Add<RecordingObserver>("Observer", puzzle.transform);
+            observer.SolvingFrames = 100;
             Step();
 
             Drag(fill, Vector2.zero, new Vector2(0, -500), new Vector2(0, -200));
             Assert.Equal(0.7f, fill.m_slideImg.fillAmount, 3);
             Assert.True(fill.HasSolved);
+            Step();
+            Assert.True(scene.Puzzles.IsBusy);
             fill.OnStartSwipe(new UI.SwipeEventData(Centre, Vector2.zero));
             Assert.False(fill.HasSolved);
+            Step();
+            Assert.Equal("unsolved", observer.Calls.Last());
+            Assert.True(puzzle.GetComponent<Puzzleable>().CanPlay());
             Drag(fill, Vector2.zero, new Vector2(0, 100));
             Assert.Equal(0.6f, fill.m_slideImg.fillAmount, 3);
             Assert.True(fill.HasSolved);
