@@ -1,5 +1,6 @@
 using Norvelix.Core;
 using Norvelix.Serialization;
+using System.Linq;
 using UnityEngine;
 
 namespace Norvelix {
@@ -35,12 +36,7 @@ namespace Norvelix {
 		}
 
 		public T GetPersister<T>() where T : class {
-			for (int i = 0; i < m_persisters.Length; i++) {
-				if (m_persisters[i] is T persister) {
-					return persister;
-				}
-			}
-			return null;
+			return m_persisters.OfType<T>().FirstOrDefault();
 		}
 
 		public void Reset() {

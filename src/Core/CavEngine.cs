@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -38,12 +39,7 @@ namespace Norvelix.Core {
 		}
 
 		public T GetSystem<T>() where T : class {
-			for (int i = 0; i < m_systems.Length; i++) {
-				if (m_systems[i] is T system) {
-					return system;
-				}
-			}
-			return null;
+			return m_systems.OfType<T>().FirstOrDefault();
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 namespace Norvelix.Core {
@@ -28,12 +29,7 @@ namespace Norvelix.Core {
 		}
 
 		public T GetController<T>() where T : class {
-			for (int i = 0; i < m_controllers.Length; i++) {
-				if (m_controllers[i] is T controller) {
-					return controller;
-				}
-			}
-			return null;
+			return m_controllers.OfType<T>().FirstOrDefault();
 		}
 	}
 }

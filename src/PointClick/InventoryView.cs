@@ -108,10 +108,7 @@ namespace Norvelix.PointClick
             {
                 return false;
             }
-            for (int i = 0; i < m_bars.Length; i++)
-            {
-                m_bars[i].ClearSelection();
-            }
+            ClearSelection();
             m_controller.SelectedInventory = inventoryId;
             m_log.ShowLog(m_localeManager.GetLocalizedText(textId));
             return true;

@@ -1,4 +1,5 @@
 using Norvelix.Core;
+using System.Linq;
 using UnityEngine;
 
 namespace Norvelix.PointClick {
@@ -25,12 +26,7 @@ namespace Norvelix.PointClick {
 		}
 
 		public T GetSubController<T>() where T : class {
-			for (int i = 0; i < m_subControllers.Length; i++) {
-				if (m_subControllers[i] is T controller) {
-					return controller;
-				}
-			}
-			return null;
+			return m_subControllers.OfType<T>().FirstOrDefault();
 		}
 	}
 }
