@@ -79,6 +79,7 @@ namespace Norvelix.PointClick
             {
                 return;
             }
+            m_controller.SetShowing(flag);
             for (int i = 0; i < m_bars.Length; i++)
             {
                 m_bars[i].SetShow(flag);

@@ -36,8 +36,13 @@ namespace Norvelix.PointClick {
 			serializer.Save(m_data, GetPath());
 		}
 
+		/// <summary>
+		/// Language and volumes are the player's, not progress: loaded settings are kept.
+		/// </summary>
 		public void Reset(IDataSerializer serializer) {
-			m_data = new PCSettingsData();
+			if (m_data == null) {
+				m_data = new PCSettingsData();
+			}
 			Save(serializer);
 		}
 

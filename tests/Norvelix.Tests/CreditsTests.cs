@@ -69,6 +69,7 @@ namespace Norvelix.Tests
             Assert.Equal(PCConstants.SceneMenuId, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(0, Playing(scene.Audio, voice));
             Assert.Equal(0.8f, scene.Audio.Bgm.Volume);
+            Assert.Contains("0.8", File.ReadAllText(PCSettingsPersister.GetPath()));
             Assert.Empty(scene.Inventory.Inventories);
             Assert.DoesNotContain("key", File.ReadAllText(InventoryPersister.GetPath()));
         }

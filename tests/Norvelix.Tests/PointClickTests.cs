@@ -47,6 +47,8 @@ namespace Norvelix.Tests
             Assert.Equal(1f, bars[0].m_canvasGroup.alpha);
             Assert.Equal("i1_text", scene.InventoryView.m_log.m_text.text);
             Assert.Equal(1, Playing(scene.Audio, pickup));
+            Tap(scene.InventoryView.m_trigger);
+            Assert.Equal(0f, bars[0].m_canvasGroup.alpha);
 
             foreach (var id in new[] { "i2", "i3", "i4", "i5" }) {
                 scene.Inventory.AddNewInventory(Item(id), pickup);
