@@ -80,6 +80,9 @@ namespace Norvelix {
 		/// the remembered list is left as it is.
 		/// </summary>
 		public void StopAll(bool shouldSavePrevious = false) {
+			if (shouldSavePrevious) {
+				m_previousActiveParticles.Clear();
+			}
 			for (int i = 0; i < m_particles.Length; i++) {
 				if (shouldSavePrevious && m_particles[i].IsPlaying()) {
 					m_previousActiveParticles.Add(m_particles[i]);

@@ -44,10 +44,12 @@ namespace Norvelix.PointClick {
 		}
 
 		public void OnDoneCredits() {
-			// Cleared after the call so a later OnDoneCredits cannot fire the same callback twice.
+			// Cleared before the call so a later OnDoneCredits cannot fire the same callback twice,
+			// and a callback that starts another scroll keeps the new callback it sets.
 			if (m_callback != null) {
-				m_callback();
+				var callback = m_callback;
 				m_callback = null;
+				callback();
 			}
 		}
 

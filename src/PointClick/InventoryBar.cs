@@ -30,6 +30,7 @@ namespace Norvelix.PointClick
         public void Setup(InventoryView iv, int idx)
         {
             m_inventoryView = iv;
+            Index = idx;
             m_inventoryItems = new List<IInventoryItem>(GetComponentsInChildren<IInventoryItem>(true));
             //get rest item slot
             var restCount = MaxInventoryItem - m_inventoryItems.Count;

@@ -51,9 +51,10 @@ namespace Norvelix.Puzzle
             else
             {
                 var rot = Target.Rotation();
-                // The % 360 maps a full turn of 360 to 0 before comparing with m_correctRotation.
+                // The % 360 maps a full turn of 360 to 0; the difference is wrapped into
+                // [-180, 180], so 355 is 5 away from 0.
                 var actualAngle = rot.ClampAngle(0, 360) % 360;
-                HasSolved = Mathf.Abs(m_correctRotation - actualAngle) < m_leeway;
+                HasSolved = Mathf.Abs((m_correctRotation - actualAngle).ClampAngle(-180, 180)) < m_leeway;
             }
         }
 	}

@@ -54,7 +54,8 @@ namespace Norvelix.Puzzle
             // Counts as solved only after release and when the fill is within 0.25 of the target;
             // for a target of 0.5, anything strictly between 0.25 and 0.75 passes.
             get { return !IsSwiping && Mathf.Abs(m_slideImg.fillAmount - m_correctFillAmount) < m_leeway; }
-            private set {}
+            // Force-solving puts the fill at the answer, so the check above then holds.
+            private set { if (value) { m_slideImg.fillAmount = m_correctFillAmount; } }
         }
     }
 }

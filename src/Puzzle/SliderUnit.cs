@@ -36,10 +36,10 @@ namespace Norvelix.Puzzle
                 return;
             }
 
-            // The Vector2 indexer accepts only 0 or 1, so m_axis must map to x or y. Vector2.Lerp
-            // clamps t to [0,1], so the target stops at the ends even though m_t can keep growing
-            // past them.
-            m_t += delta[m_axisInt] * m_speed;
+            // The Vector2 indexer accepts only 0 or 1, so m_axis must map to x or y. The pointer's
+            // move since the last frame is added, and m_t is kept to [0,1], so the target stops at
+            // the ends and turns back as soon as the pointer does.
+            m_t = Mathf.Clamp01(m_t + deltaFromLast[m_axisInt] * m_speed);
             m_target.SetPos(Vector2.Lerp(m_min, m_max, m_t));
         }
 

@@ -57,11 +57,11 @@ namespace Norvelix.Puzzle
         {
             m_curIdx += m_delta;
             // Passing either end reverses direction and steps back twice. With 3 clips the order
-            // runs 0,1,2,1,0,1 and the end clips are never repeated. With only one clip this index
-            // goes out of range.
+            // runs 0,1,2,1,0,1 and the end clips are never repeated. With only one clip the index
+            // stays at 0.
             if (m_curIdx >= m_animData.Length || m_curIdx < 0) {
                 m_delta *= -1;
-                m_curIdx += m_delta * 2;
+                m_curIdx = Mathf.Clamp(m_curIdx + m_delta * 2, 0, m_animData.Length - 1);
             }
             var animData = m_animData[m_curIdx];
 

@@ -55,6 +55,7 @@ namespace Norvelix.Tests
             }
             Assert.True(bars[0].IsFull());
             Assert.True(bars[1].IsInventoryItemInBar("i5"));
+            Assert.Equal(1, bars[1].Index);
         }
 
         [Fact]

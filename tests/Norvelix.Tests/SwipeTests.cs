@@ -52,8 +52,11 @@ namespace Norvelix.Tests
             var dial = Dial(puzzle, 0f);
             var atAnswer = Swiping(scene);
             Dial(atAnswer, 85f);
+            var wrapped = Dial(Swiping(scene), 355f);
+            wrapped.m_correctRotation = 0f;
             Step();
             Assert.False(atAnswer.GetComponent<Puzzleable>().CanPlay());
+            Assert.True(wrapped.HasSolved);
 
             Drag(dial, new Vector2(100, 0), new Vector2(100, 100));
             Assert.Equal(45f, dial.transform.localEulerAngles.z, 3);
@@ -91,6 +94,10 @@ namespace Norvelix.Tests
             Drag(fill, Vector2.zero, new Vector2(0, 100));
             Assert.Equal(0.6f, fill.m_slideImg.fillAmount, 3);
             Assert.True(fill.HasSolved);
+            Drag(fill, Vector2.zero, new Vector2(0, 500));
+            Assert.False(fill.HasSolved);
+            fill.ForceSolve();
+            Assert.True(fill.HasSolved);
         }
 
         [Fact]
@@ -112,7 +119,7 @@ namespace Norvelix.Tests
         }
 
         [Fact]
-        public void SliderMovesByThePointerOffsetAndSolvesNearTheAnswer()
+        public void SliderFollowsTheDragWithinItsTrackAndSolvesNearTheAnswer()
         {
             var scene = NewScene();
             var puzzle = Swiping(scene);
@@ -125,10 +132,10 @@ namespace Norvelix.Tests
 
             Drag(slider, new Vector2(-100, 0), new Vector2(150, 0));
             Assert.Equal(new Vector2(100, 0), Pos(slider));
-            Drag(slider, new Vector2(100, 0), new Vector2(-150, 0), new Vector2(-70, 0));
-            Assert.Equal(new Vector2(-70, 0), Pos(slider));
+            Drag(slider, new Vector2(100, 0), new Vector2(-150, 0), new Vector2(-200, 0), new Vector2(-150, 0));
+            Assert.Equal(new Vector2(-50, 0), Pos(slider));
             Assert.False(slider.HasSolved);
-            Drag(slider, new Vector2(-70, 0), new Vector2(0, 0));
+            Drag(slider, new Vector2(-20, 0), new Vector2(30, 0));
             Assert.Equal(new Vector2(0, 0), Pos(slider));
             Assert.True(slider.HasSolved);
         }
