@@ -93,10 +93,10 @@ namespace Norvelix.PointClick
         /// </summary>
         public void AddInventory(Sprite inventorySprite, InventoryUnitData inventoryData, bool isNewEntry = false)
         {
-            var invI = GetAvailableInventoryItem();
-            if (invI)
+            var invItem = GetAvailableInventoryItem();
+            if (invItem)
             {
-                invI.SetContent(inventorySprite, inventoryData, isNewEntry);
+                invItem.SetContent(inventorySprite, inventoryData, isNewEntry);
             }
         }
 

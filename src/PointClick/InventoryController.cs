@@ -41,7 +41,7 @@ namespace Norvelix.PointClick
          *********************************/
         private CavEngine m_engine;
         private PCPuzzleController m_puzzleController;
-        private SpriteManager m_textureManager;
+        private SpriteManager m_spriteManager;
         private SfxManager m_sfxManager;
         private InventoryPersister m_inventoryPersister;
 
@@ -55,7 +55,7 @@ namespace Norvelix.PointClick
         {
             m_engine = sceneStarter.Engine;
             m_puzzleController = gameController.GetSubController<PCPuzzleController>();
-            m_textureManager = m_engine.GetSystem<SpriteManager>();
+            m_spriteManager = m_engine.GetSystem<SpriteManager>();
             m_inventoryPersister = m_engine.GetSystem<GamePersisters>().GetPersister<InventoryPersister>();
 
             m_inventoryView.Init(this, m_engine.GetSystem<Locale.LocalizationManager>());
@@ -63,7 +63,7 @@ namespace Norvelix.PointClick
             // Saved items are drawn without announcing them as new.
             for (int i = 0; i < m_inventoryPersister.Inventories.m_inventories.Count; ++i)
             {
-                var inventorySprite = m_textureManager.GetSprite(m_inventoryPersister.Inventories.m_inventories[i].m_spriteName);
+                var inventorySprite = m_spriteManager.GetSprite(m_inventoryPersister.Inventories.m_inventories[i].m_spriteName);
                 m_inventoryView.AddInventory(inventorySprite, m_inventoryPersister.Inventories.m_inventories[i], false);
             }
 
@@ -142,10 +142,10 @@ namespace Norvelix.PointClick
         public void RemoveInventory(string inventory)
         {
             // Only the first item with this id is affected.
-            var id = m_inventoryPersister.Inventories.m_inventories.FindIndex(l => l.m_inventoryId == inventory);
-            if (id != -1)
+            var index = m_inventoryPersister.Inventories.m_inventories.FindIndex(l => l.m_inventoryId == inventory);
+            if (index != -1)
             {
-                var data = m_inventoryPersister.Inventories.m_inventories[id];
+                var data = m_inventoryPersister.Inventories.m_inventories[index];
                 // An item with extra lives loses one life per use and stays until its count is
                 // zero; with 2 it survives two uses and goes on the third.
                 if (data.m_extraLife > 0)
@@ -154,7 +154,7 @@ namespace Norvelix.PointClick
                 }
                 else
                 {
-                    m_inventoryPersister.Inventories.m_inventories.RemoveAt(id);
+                    m_inventoryPersister.Inventories.m_inventories.RemoveAt(index);
                 }
             }
             // The view is rebuilt even when no item was found.
@@ -207,7 +207,7 @@ namespace Norvelix.PointClick
             m_inventoryView.RemoveAllInventory();
             for (int i = 0; i < m_inventoryPersister.Inventories.m_inventories.Count; ++i)
             {
-                var inventorySprite = m_textureManager.GetSprite(m_inventoryPersister.Inventories.m_inventories[i].m_spriteName);
+                var inventorySprite = m_spriteManager.GetSprite(m_inventoryPersister.Inventories.m_inventories[i].m_spriteName);
                 m_inventoryView.AddInventory(inventorySprite, m_inventoryPersister.Inventories.m_inventories[i], false);
             }
         }

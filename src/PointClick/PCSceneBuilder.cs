@@ -45,9 +45,9 @@ namespace Norvelix.PointClick {
 			}
 
 			// save the data
-			string delSavePath = NAConstants.FullSavedDataPath + "/" + m_sceneData.m_sceneId
+			string savePath = NAConstants.FullSavedDataPath + "/" + m_sceneData.m_sceneId
 				+ PCConstants.SavedFileFormat;
-			ds.Save(m_sceneData, delSavePath);
+			ds.Save(m_sceneData, savePath);
 
 			// An optional second copy goes to the persistent data path with the editable suffix,
 			// so it can be edited apart from the runtime file.

@@ -20,7 +20,7 @@ namespace Norvelix.Puzzle
         public int m_maxDigit;
 
         private IPuzzleableProcessor<ITappingUnit> m_processor;
-        private RectTransform m_rectTranform;
+        private RectTransform m_rectTransform;
         private RectTransform m_canvasRt;
         private CTappable m_tapHandler;
         private ITween m_tweenRotation;
@@ -30,10 +30,10 @@ namespace Norvelix.Puzzle
         {
             m_processor = processor;
 
-            m_rectTranform = GetComponent<RectTransform>();
+            m_rectTransform = GetComponent<RectTransform>();
             // The tap is converted into root-canvas anchored space so it can be compared with the
             // dial's Pos.
-            m_canvasRt = m_rectTranform.GetRootCanvasScalerRectTransform();
+            m_canvasRt = m_rectTransform.GetRootCanvasScalerRectTransform();
 
             m_tapHandler = new CTappable(gameObject);
             m_tapHandler.AddTapEvent(OnTap);
@@ -73,7 +73,7 @@ namespace Norvelix.Puzzle
 
             var ped = baseEvent as PointerEventData;
             var screenPos = m_canvasRt.ScreenToAnchoredPos(ped.position);
-            var toTapVec = (screenPos - m_rectTranform.Pos());
+            var toTapVec = (screenPos - m_rectTransform.Pos());
             var angle = MathExtensions.AngleBetween(toTapVec.x, toTapVec.y, 0);
             const float totalAngle = 360;
             var digitAngle = totalAngle / m_maxDigit;
