@@ -17,7 +17,7 @@ namespace Norvelix
         public void ShowLog(string text, bool shouldAutoHide = false)
         {
             m_text.text = text;
-            // Fade in over 0.2s; with auto-hide it then fades out over 0.8s after a 1s value.
+            // Fade in over 0.2s; with auto-hide it then fades out over 0.8s after a 1s delay.
             var tweenData = new TweenLerpData[shouldAutoHide ? 2 : 1];
             tweenData[0] = new TweenLerpData(0f, 1f, FadeDuration, 0f);
             if (shouldAutoHide)

@@ -5,8 +5,6 @@ using UnityEngine;
 
 namespace Norvelix {
 	public class ParticleManager : MonoBehaviour, ISystem {
-		public ParticleManager() {}
-
 		private ParticleUnit[] m_particles;
 		private Dictionary<string, ParticleUnit> m_particleDict = new Dictionary<string, ParticleUnit>();
 

@@ -2,8 +2,6 @@ using UnityEngine;
 
 namespace Norvelix {
 	public class ParticleUnit : MonoBehaviour {
-		public ParticleUnit() {}
-
 		public string Id;
 
 		private ParticleSystem[] m_particleSystems;

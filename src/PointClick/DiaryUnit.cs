@@ -11,10 +11,6 @@ namespace Norvelix.PointClick
     {
         public string m_id;
 
-        public DiaryUnit()
-        {
-        }
-
         public void Setup()
         {
         }

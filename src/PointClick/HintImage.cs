@@ -9,10 +9,6 @@ namespace Norvelix.PointClick
     /// </summary>
     public class HintImage : MonoBehaviour
     {
-        public HintImage()
-        {
-        }
-
         public string m_id;
 
         public bool Visible

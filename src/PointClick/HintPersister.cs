@@ -32,10 +32,6 @@ namespace Norvelix.PointClick
     }
     public class HintPersister : MonoBehaviour, IPersister,IPersister<HintProgressData>
     {
-        public HintPersister()
-        {
-        }
-
         public int m_hintCount;
         /// <summary>
         /// Empty string once every hint has been removed.

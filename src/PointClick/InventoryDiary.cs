@@ -15,10 +15,6 @@ namespace Norvelix.PointClick
         private const string OpenDiaryTweenId = "onopen";
         private const string CloseDiaryTweenId = "onclose";
 
-        public InventoryDiary()
-        {
-        }
-
         public void SetupInventoryItem(InventoryView iv)
         {
             // SetupInventoryItem must run before Update or Animate, since the tweener is made

@@ -57,10 +57,6 @@ namespace Norvelix.PointClick
     /// </summary>
     public class InventoryPersister : MonoBehaviour, IPersister, IPersister<InventoryData>
     {
-        public InventoryPersister()
-        {
-        }
-
         public InventoryData Inventories { get; set; }
 
         public static string GetPath()

@@ -20,10 +20,6 @@ namespace Norvelix.PointClick
         private InventoryController m_inventoryController;
         private CTappable m_tapController;
 
-        public InventoryTrigger()
-        {
-        }
-
         public void Setup(InventoryController inventCont)
         {
             m_inventoryController = inventCont;

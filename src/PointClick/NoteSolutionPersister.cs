@@ -10,10 +10,6 @@ namespace Norvelix.PointClick
     /// </summary>
     public class NoteSolutionPersister : MonoBehaviour, IPersister, IPersister<NoteSolutionData>, IDiaryPersister
     {
-        public NoteSolutionPersister()
-        {
-        }
-
         private NoteSolutionData m_data;
         private int m_curShowingIdx;
 
